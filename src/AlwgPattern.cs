@@ -303,7 +303,7 @@ namespace Agilent.B1500.Test.Methods
 		{
 			PrimitiveTestSetup primitiveSetup = new PrimitiveTestSetup(AlwgPattern.PACKAGE_SETUP_NAME);
 			Pack(primitiveSetup.CreateTestParameterPack());
-			TestSetup testSetup = new TestSetup(AlwgPattern.PACKAGE_SETUP_NAME, primitiveSetup);
+			global::Agilent.B1500.Transport.TestSetup testSetup = new global::Agilent.B1500.Transport.TestSetup(AlwgPattern.PACKAGE_SETUP_NAME, primitiveSetup);
 			TestSetupPackage testSetupPackage = new TestSetupPackage(testSetup);
 			PackageTransporter transporter = testSetupPackage.CreateTransporter();
 			return transporter;
@@ -312,7 +312,7 @@ namespace Agilent.B1500.Test.Methods
 		public void Import(PackageTransporter transporter)
 		{
 			TestSetupPackage testSetupPackage = new TestSetupPackage(transporter);
-			TestSetup testSetup = testSetupPackage.TestSetup;
+			global::Agilent.B1500.Transport.TestSetup testSetup = testSetupPackage.TestSetup;
 			PrimitiveTestSetup primitiveSetup = null;
 			testSetup.GetSetup(ref primitiveSetup);
 			if (primitiveSetup != null)

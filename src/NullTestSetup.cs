@@ -12,7 +12,7 @@ namespace Agilent.B1500.Test.Methods
 	/// Null test setup function module. A test setup that doesn't do anything. Used to create function instance without any default test setup.
 	/// </summary>
 	[Guid("09A74E54-1809-4e44-924D-CB66A0D161EC"),
-    FunctionModule(typeof(Code.CodeModule), typeof(Data.DataModule), typeof(PrivateProfile)),
+    FunctionModule(typeof(CodeModule), typeof(DataModule), typeof(PrivateProfile)),
     XmlRoot("NullTestSetup", Namespace="Agilent.B1500.Test.Methods")]
 	public class NullTestSetup : TestSetup
 	{

@@ -9,7 +9,7 @@ namespace Agilent.B1500.Test.Methods
 	/// Null test setup profile function module.
 	/// </summary>
 	[Guid("FB94836C-7FE0-479e-BECD-444CA26349C3"),
-    FunctionModule(typeof(Code.CodeModule), typeof(Data.DataModule), typeof(PrivateProfile)),
+    FunctionModule(typeof(CodeModule), typeof(DataModule), typeof(PrivateProfile)),
     XmlRoot("NullTestSetupProfile", Namespace="Agilent.B1500.Test.Methods")]
 	public class NullTestSetupProfile : TestSetupProfile
 	{

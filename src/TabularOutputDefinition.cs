@@ -4,7 +4,6 @@ namespace Agilent.B1500.Test.Methods
 	using System.Xml.Serialization;
 
 	using DataModels = Agilent.B1500.DataModels;
-	using TransportTraits = Agilent.B1500.Transport.Traits;
 
 	using ObjectModels = Agilent.B1500.ObjectModels;
 	using Transport = Agilent.B1500.Transport;

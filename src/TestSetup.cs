@@ -19,7 +19,7 @@ namespace Agilent.B1500.Test.Methods
 	/// Test setup function module.
 	/// </summary>
    [Guid("4D5AD63B-A44A-42a4-B5A3-FE58DAF5CC12"),
-    FunctionModule(typeof(Code.CodeModule), typeof(Data.DataModule), typeof(PrivateProfile), ModificationControl=false),
+    FunctionModule(typeof(CodeModule), typeof(DataModule), typeof(PrivateProfile), ModificationControl=false),
     XmlRoot("TestSetup", Namespace="Agilent.B1500.Test.Methods")]
 	public abstract class TestSetup : FunctionModule, ICloneable, ITestSetup, IScript
 	{

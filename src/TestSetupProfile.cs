@@ -12,7 +12,7 @@ namespace Agilent.B1500.Test.Methods
 	/// Function module for test setup profile. Define a test setup by name and description.
 	/// </summary>
 	[Guid("46BF4B20-402E-4859-96AF-383C62165810"),
-    FunctionModule(typeof(Code.CodeModule), typeof(Data.DataModule), typeof(PrivateProfile), ModificationControl=false),
+    FunctionModule(typeof(CodeModule), typeof(DataModule), typeof(PrivateProfile), ModificationControl=false),
     XmlRoot("TestSetupProfile", Namespace="Agilent.B1500.Test.Methods")]
 	public abstract class TestSetupProfile : FunctionModule, ICloneable, ITestSetupProfile
 	{
