@@ -20,8 +20,8 @@ namespace Agilent.B1500.Test.Methods
       pivots = new SortedList();
     }
     /// <summary>
-    /// Re-adds the source's pivot objects themselves, so the clone shares pivot instances with the
-    /// source list.
+    /// Adds a copy of each of the source's pivots, so the clone shares no pivot with the source
+    /// list.
     /// </summary>
     private AlwgTimeAndVoltagePivotList( AlwgTimeAndVoltagePivotList list ) : this()
     {
@@ -32,7 +32,7 @@ namespace Agilent.B1500.Test.Methods
       
       // Copy item
       for( int i = 0; i < list.Count; i++ )
-        Add( list[i] );
+        Add( (IAlwgTimeAndVoltagePivot)((AlwgTimeAndVoltagePivot)list[i]).Clone() );
     }
     // Properties
     [XmlIgnore()]

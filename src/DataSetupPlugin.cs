@@ -122,9 +122,13 @@ namespace Agilent.B1500.Test.Methods
         [XmlIgnore]
         IOutputDefinition IDataSetupPlugin.Output
         {
-            // Refreshes the output with the vectors and scalars in the current script context
-            // before handing it out.
-            get { return output.SetData(CollectVectorData(), CollectScalarData()); }
+            // Refreshes the output with the vectors and scalars in the current script context, and
+            // hands the same context on for the external output's left-hand choices.
+            get
+            {
+                output.SetExternalContextQuery(() => new ScriptContext(query()));
+                return output.SetData(CollectVectorData(), CollectScalarData());
+            }
         }
 
         /// <summary>

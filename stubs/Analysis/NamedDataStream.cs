@@ -52,13 +52,13 @@ namespace Agilent.B1500.Analysis.Methods
 		}
 
 		/// <summary>
-		/// Appends a copy of the row, so the caller may reuse its array.
+		/// Appends a copy of the row and its values, so the caller may reuse both.
 		/// </summary>
 		protected void WriteImpl(IQualifiedDouble[] row)
 		{
 			if (isSealed)
 				throw new InvalidOperationException("The data stream is sealed.");
-			rows.Add((IQualifiedDouble[])row.Clone());
+			rows.Add(Copy(row));
 		}
 
 		protected void WriteImpl(IQualifiedDouble[][] rows)
@@ -68,13 +68,20 @@ namespace Agilent.B1500.Analysis.Methods
 		}
 
 		/// <summary>
-		/// Replaces the content of the stream.
+		/// Replaces the content of the stream with copies of the given samples.
 		/// </summary>
 		protected void SetDataSuite(QualifiedDouble[][] samples, DatumDescriptorSet data, int partitionSize)
 		{
-			rows = new List<IQualifiedDouble[]>(samples);
+			rows = new List<IQualifiedDouble[]>();
+			foreach (QualifiedDouble[] row in samples)
+				rows.Add(Copy(row));
 			this.data = data;
 			this.partitionSize = partitionSize;
+		}
+
+		private static IQualifiedDouble[] Copy(IQualifiedDouble[] row)
+		{
+			return Array.ConvertAll(row, x => (IQualifiedDouble)new QualifiedDouble(x));
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace Agilent.B1500.DataModels
 		public double Value
 		{
 			get { return value; }
-			set { this.value = (resolution != 0.0) ? Math.Round(value / resolution) * resolution : value; }
+			set { this.value = (resolution != 0.0) ? Math.Round(value / resolution) / (1.0 / resolution) : value; }
 		}
 
 		public int SignificantDigits

@@ -2,13 +2,12 @@
 namespace Agilent.B1500.Scripting.Program.ServiceInterface
 {
 	using System;
-	using Agilent.B1500.Nls;
 
 	/// <summary>
-	/// Thrown when a running plug-in was aborted.
+	/// Thrown when a running plug-in was aborted. Not an NlsException: an abort is not an abend.
 	/// </summary>
 	[Serializable]
-	public class PluginAbortedException : NlsException
+	public class PluginAbortedException : Exception
 	{
 		public PluginAbortedException() : base("The plug-in was aborted.")
 		{
