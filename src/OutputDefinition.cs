@@ -67,7 +67,7 @@ namespace Agilent.B1500.Test.Methods
 			{
 				// Output counts as usable when the graph is enabled or either table has at least
 				// one column; external output alone does not count.
-				return (graph.Enabled || list.Count > 0 || scalar.Count > 0);
+				return (Graph.Enabled || list.Count > 0 || scalar.Count > 0);
 			}
 		}
 
@@ -243,7 +243,7 @@ namespace Agilent.B1500.Test.Methods
 
     public void CollectDataReference(DatumDescriptorSet collection)
     {
-      graph.CollectData(collection);
+      Graph.CollectData(collection);
       list.CollectData(collection);
       scalar.CollectData(collection);
 			external.CollectRhs(collection);

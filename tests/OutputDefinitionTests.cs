@@ -67,9 +67,12 @@ namespace Agilent.B1500.Test.Methods.Tests
 		public void TablesAndAxesKeepTheirLimitsAndWrapAround()
 		{
 			IOutputDefinition output = new OutputDefinition();
+			Assert.False(output.Operable);
+			DatumDescriptorSet none = new DatumDescriptorSet();
+			((OutputDefinition)output).CollectDataReference(none);
+			Assert.Equal(0, none.Count);
 			Assert.Throws<InvalidOperationException>(() => output.List.Add());
 			Assert.False(output.Graph.Enabled);
-			Assert.False(output.Operable);
 			((OutputDefinition)output).SetData(Set("Vg", "Id"), Set("Vth", "Id"));
 			ITabularOutputDefinition list = output.List;
 			IDatumDefinition first = list.Add();
