@@ -128,6 +128,7 @@ namespace Agilent.B1500.Test.Methods.Tests
 			Assert.NotSame(data.PatternList["a"], clone.PatternList["a"]);
 			Assert.Same(clone.PatternList["a"], clone.PatternSequenceList[1][1]);
 			clone.PatternList.Rename("A", "A2");
+			((IAlwgTimeAndVoltagePivotList)clone.PatternList["A2"].Shape)[0].Voltage = 7;
 			clone.PatternSequenceList.RemoveColumnAt(0);
 			clone.PatternSequenceList.Rename(Ch("CH2"), Ch("CH9"));
 			Assert.Equal("A2", clone.PatternSequenceList[Ch("CH9")][0].Name);
