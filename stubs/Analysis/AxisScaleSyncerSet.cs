@@ -2,6 +2,7 @@
 namespace Agilent.B1500.Analysis.Methods
 {
 	using System.Collections.Generic;
+	using System.Linq;
 
 	/// <summary>
 	/// The axes of one graph that may be grouped; axes with the same group name share their range.
@@ -38,12 +39,7 @@ namespace Agilent.B1500.Analysis.Methods
 		/// </summary>
 		internal AxisSetup FindPeer(AxisSetup axis)
 		{
-			foreach (AxisSetup other in axes)
-			{
-				if (other != axis && IsGrouped(axis, other))
-					return other;
-			}
-			return null;
+			return PeersOf(axis).FirstOrDefault();
 		}
 
 		/// <summary>
@@ -51,11 +47,13 @@ namespace Agilent.B1500.Analysis.Methods
 		/// </summary>
 		internal void Sync(AxisSetup axis)
 		{
-			foreach (AxisSetup other in axes)
-			{
-				if (other != axis && IsGrouped(axis, other))
-					other.Range = AxisSetup.CopyRange(axis.Range);
-			}
+			foreach (AxisSetup other in PeersOf(axis))
+				other.Range = AxisSetup.CopyRange(axis.Range);
+		}
+
+		private IEnumerable<AxisSetup> PeersOf(AxisSetup axis)
+		{
+			return axes.Where(other => other != axis && IsGrouped(axis, other));
 		}
 
 		private static bool IsGrouped(AxisSetup a, AxisSetup b)

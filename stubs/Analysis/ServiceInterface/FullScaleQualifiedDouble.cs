@@ -8,41 +8,10 @@ namespace Agilent.B1500.Analysis.Methods.ServiceInterface
 	/// A valid number with no resolution and unlimited significant digits.
 	/// </summary>
 	[Serializable]
-	public class FullScaleQualifiedDouble : IQualifiedDouble
+	public class FullScaleQualifiedDouble : QualifiedDouble
 	{
-		private static readonly IValidityQualifier valid = new ValidValidityQualifier();
-
-		private double value;
-
-		public FullScaleQualifiedDouble(double value)
+		public FullScaleQualifiedDouble(double value) : base(value)
 		{
-			this.value = value;
-		}
-
-		public double Value
-		{
-			get { return value; }
-			set { this.value = value; }
-		}
-
-		public int SignificantDigits
-		{
-			get { return int.MaxValue; }
-		}
-
-		public double Resolution
-		{
-			get { return 0.0; }
-		}
-
-		public IValidityQualifier Validity
-		{
-			get { return valid; }
-		}
-
-		public override string ToString()
-		{
-			return value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }
