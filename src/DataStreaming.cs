@@ -158,15 +158,13 @@ namespace Agilent.B1500.Test.Methods
             // There are size times count rows, for example 3 times 2 gives 6, each with one slot
             // per datum and all starting as NaN.
             QualifiedDouble[][] samples = new QualifiedDouble[partitionSize * partitionCount][];
-            // One NaN instance is shared by every empty slot.
-            QualifiedDouble NaN = CreateNaN();
 
             for (int i = 0; i < samples.Length; ++i)
             {
                 QualifiedDouble[] chunk = samples[i] = new QualifiedDouble[dataCount];
 
                 for (int j = 0; j < chunk.Length; ++j)
-                    chunk[j] = NaN;
+                    chunk[j] = CreateNaN();
             }
 
             return samples;

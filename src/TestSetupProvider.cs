@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using Agilent.B1500.Library;
@@ -20,7 +19,7 @@ namespace Agilent.B1500.Test.Methods
 		/// id.
 		/// </summary>
 		[XmlRoot("Binding", Namespace = "Agilent.B1500.Test.Methods.TestSetupProvider")]
-		public class Binding : ModuleBinding, ICloneable
+		public class Binding : ModuleBinding
 		{
 			public Binding() { }
 
@@ -28,40 +27,23 @@ namespace Agilent.B1500.Test.Methods
 				: base(target)
 			{ }
 
-			/// <summary>
-			/// Only the module id is carried over, so a cloned binding resolves to the same module
-			/// rather than to a copy of it.
-			/// </summary>
-			protected Binding(Binding x)
-				: base(x.ModuleId)
-			{ }
-
 			public TestSetupProvider Bound
 			{
 				// The cast throws if the bound module is not a TestSetupProvider.
 				get { return (TestSetupProvider)FunctionModule; }
-			}
-
-			public virtual Binding Clone()
-			{
-				return new Binding(this);
-			}
-
-			object ICloneable.Clone()
-			{
-				return Clone();
 			}
 		}
 		#endregion Interface
 
 		#region Construction
 		/// <summary>
-		/// Keeps the given setup itself; copies are made only on Recall.
+		/// Keeps a copy of the given setup, so what the caller does to its object afterwards does
+		/// not reach the stored one.
 		/// </summary>
 		public TestSetupProvider(TestSetup setup)
 		{
 			Throw.ForNull(setup);
-			this.setup = setup;
+			this.setup = (TestSetup)setup.Clone();
 		}
 		#endregion Construction
 

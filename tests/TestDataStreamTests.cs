@@ -158,7 +158,8 @@ namespace Agilent.B1500.Test.Methods.Tests
 			Assert.Equal(new double[] { 7, 7, 7, 7, 7, 7 }, Column(chunk, 2));
 			DatumDescriptorSet data;
 			int size, count;
-			Assert.Equal(6, DataStreaming.CreateSamples(vectors, scalars, out data, out size, out count).Length);
+			QualifiedDouble[][] laidOut = DataStreaming.CreateSamples(vectors, scalars, out data, out size, out count);
+			Assert.Equal(6, laidOut.Length);
 			Assert.Equal(2, count);
 			Assert.False(DataStreaming.CreateStream(vectors, scalars).Sealed);
 
@@ -166,6 +167,9 @@ namespace Agilent.B1500.Test.Methods.Tests
 			Assert.Equal(new double[] { 9, 9, 9, 9, 9, 9 }, Column(chunk, 0));
 			DataStreaming.OverwriteSamples(chunk, 2, new QualifiedDoubleVectorCollection(new[] { Row(1, 2), Row(3) }));
 			Assert.Equal(new double[] { 1, 2, 3, 7, 7, 7 }, Column(chunk, 2));
+			TestDataChunk fresh = new TestDataChunk(data, size, laidOut);
+			DataStreaming.OverwriteSamples(fresh, 1, new QualifiedDoubleVectorCollection(new[] { Row(1, 2, 3), Row(4) }));
+			Assert.Equal(new[] { 1, 2, 3, 4, double.NaN, double.NaN }, Column(fresh, 1));
 			Assert.Throws<ArgumentOutOfRangeException>(() => DataStreaming.OverwriteSamples(chunk, 3, new QualifiedDouble(9)));
 			Assert.Throws<ArgumentOutOfRangeException>(() => DataStreaming.OverwriteSamples(chunk, -1, new QualifiedDoubleVectorCollection(new[] { Row(1) })));
 

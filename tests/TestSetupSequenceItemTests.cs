@@ -15,8 +15,8 @@ namespace Agilent.B1500.Test.Methods.Tests
 			Assert.Equal("K", item.Key);
 			item.Key = null;
 			Assert.Equal("IdVg", item.Key);
-			item.WarmUp();
 			setup.Value = "late";
+			item.WarmUp();
 			Assert.Equal("v", ((SampleTestSetup)item.Setup).Value);
 			Assert.Same(item.Setup, item.Setup);
 			Assert.NotSame(item.RecallSetup(), item.RecallSetup());
