@@ -32,7 +32,8 @@ namespace Agilent.B1500.Test.Methods.Example
 				Run(args);
 				return 0;
 			}
-			catch (Exception e) when (e is IOException || e is FormatException || e is NlsException || e is UnauthorizedAccessException)
+			catch (Exception e) when (e is IOException || e is FormatException || e is NlsException || e is UnauthorizedAccessException
+				|| e is InvalidOperationException || e is ArgumentException)
 			{
 				Console.Error.WriteLine("error: " + Describe(e));
 				return 1;
@@ -51,7 +52,8 @@ namespace Agilent.B1500.Test.Methods.Example
 
 			// The measurement leaves one vector variable per column; NAME=EXPRESSION adds scalars.
 			IdentifiableScriptObjectPool pool = ScriptContext.CreatePoolWithBuiltins();
-			string[] columns = ReadColumns(args[0], pool);
+			List<IQualifiedDouble>[] values;
+			string[] columns = ReadColumns(args[0], pool, out values);
 			ScriptContext context = new ScriptContext(pool);
 			List<string> scalars = new List<string>();
 			for (int i = 1; i < args.Length; i++)
@@ -70,14 +72,19 @@ namespace Agilent.B1500.Test.Methods.Example
 			testSetup.Preprocess(pool, new AnalysisSuiteSelector(suite), ref info);
 			testSetup.Run(pool);
 
-			// Display Data Setup step: graph X = first column, Y = the others, list = all columns,
-			// scalar = the NAME arguments.
+			// Display Data Setup step: graph X = first column, Y = the others, each axis over its
+			// column's range, list = all columns, scalar = the NAME arguments.
 			dataSetup.SetGetExternalScriptObjectPoolCallBack(() => pool);
 			IOutputDefinition output = dataSetup.Output;
 			output.Graph.XAxis.Datum = new DatumDescriptor(columns[0]);
+			SetRange(output.Graph.XAxis, values[0]);
 			output.Graph.Enabled = true;
 			for (int i = 1; i < columns.Length; i++)
-				output.Graph.YAxes.Add().Datum = new DatumDescriptor(columns[i]);
+			{
+				IAxisDatumDefinition yAxis = output.Graph.YAxes.Add();
+				yAxis.Datum = new DatumDescriptor(columns[i]);
+				SetRange(yAxis, values[i]);
+			}
 			foreach (string column in columns)
 				output.List.Add().Datum = new DatumDescriptor(column);
 			foreach (string scalar in scalars)
@@ -108,13 +115,13 @@ namespace Agilent.B1500.Test.Methods.Example
 			Console.WriteLine("Imported Data Store Control: {0}", controlCopy.GetLineString());
 		}
 
-		static string[] ReadColumns(string path, IdentifiableScriptObjectPool pool)
+		static string[] ReadColumns(string path, IdentifiableScriptObjectPool pool, out List<IQualifiedDouble>[] values)
 		{
 			string[] lines = File.ReadAllLines(path);
 			if (lines.Length == 0)
 				throw new FormatException(path + " has no header line.");
 			string[] names = lines[0].Split(',');
-			List<IQualifiedDouble>[] values = new List<IQualifiedDouble>[names.Length];
+			values = new List<IQualifiedDouble>[names.Length];
 			for (int column = 0; column < names.Length; column++)
 			{
 				names[column] = names[column].Trim();
@@ -138,6 +145,20 @@ namespace Agilent.B1500.Test.Methods.Example
 			for (int column = 0; column < names.Length; column++)
 				pool.Add(new Variable(names[column], new VectorDataType(new QualifiedDoubleVectorCollection(new[] { values[column].ToArray() }))));
 			return names;
+		}
+
+		static void SetRange(IAxisDatumDefinition axis, List<IQualifiedDouble> column)
+		{
+			if (column.Count == 0)
+				return;
+			double min = double.PositiveInfinity, max = double.NegativeInfinity;
+			foreach (IQualifiedDouble value in column)
+			{
+				min = Math.Min(min, value.Value);
+				max = Math.Max(max, value.Value);
+			}
+			axis.LeftBottom = new QualifiedDouble(min);
+			axis.RightTop = new QualifiedDouble(max);
 		}
 
 		static void PrintSuite(AnalysisSuite suite)
