@@ -73,39 +73,6 @@ namespace Agilent.B1500.Test.Methods
 		{
 			return IndexOf(name) >= 0;
 		}
-
-		/// <summary>
-		/// Removing an unknown name changes nothing.
-		/// </summary>
-		public void Remove(string name)
-		{
-			int index = IndexOf(name);
-			if (index >= 0)
-			{
-				patterns.RemoveAt(index);
-			}
-		}
-
-		/// <summary>
-		/// The new name may differ from the old one in case only; a name held by another pattern
-		/// throws DuplicateNameException.
-		/// </summary>
-		public void Rename(string oldName, string newName)
-		{
-			Throw.ForNullArgs(oldName, newName);
-
-			int index = IndexOf(oldName);
-			if (index < 0)
-			{
-				throw new ArgumentOutOfRangeException();
-			}
-			int other = IndexOf(newName);
-			if (other >= 0 && other != index)
-			{
-				throw new DuplicateNameException(newName);
-			}
-			((AlwgPattern)patterns[index]).Rename(newName);
-		}
 		#endregion
 
 		#region Public Methods

@@ -64,8 +64,7 @@ namespace Agilent.B1500.Test.Methods.Tests
 			IAlwgPatternSequenceList l = data.PatternSequenceList;
 			Assert.Equal(1, l.SequenceLength);
 			Assert.Equal(0, l.Count);
-			AlwgPattern a = Add(data, "A", 0, 1, 1), b = Add(data, "b", 0, 2, 1);
-			data.PatternList.Rename("b", "B");
+			AlwgPattern a = Add(data, "A", 0, 1, 1), b = Add(data, "B", 0, 2, 1);
 			Assert.Same(b, data.PatternList["b"]);
 			l.Add(Ch("CH1"));
 			l.AddColumn(2);
@@ -80,10 +79,7 @@ namespace Agilent.B1500.Test.Methods.Tests
 			Assert.Equal("2,1;CH2|B 0/2/True|__DEFAULT__;CH1|__DEFAULT__|A 0/1/True", Dump(data));
 			l.Rename(Ch("CH1"), Ch("CH3"));
 			l.RemoveAt(0);
-			data.PatternList.Remove("a");
 			Assert.Equal("2,1;CH3|__DEFAULT__|A 0/1/True", Dump(data));
-			Assert.False(data.PatternList.Contains("A"));
-			Assert.Equal(1, data.PatternList.Count);
 		}
 
 		[Fact]
@@ -127,7 +123,7 @@ namespace Agilent.B1500.Test.Methods.Tests
 			Assert.Equal(before, Dump(clone));
 			Assert.NotSame(data.PatternList["a"], clone.PatternList["a"]);
 			Assert.Same(clone.PatternList["a"], clone.PatternSequenceList[1][1]);
-			clone.PatternList.Rename("A", "A2");
+			((AlwgPattern)clone.PatternList["a"]).Name = "A2";
 			((IAlwgTimeAndVoltagePivotList)clone.PatternList["A2"].Shape)[0].Voltage = 7;
 			clone.PatternSequenceList.RemoveColumnAt(0);
 			clone.PatternSequenceList.Rename(Ch("CH2"), Ch("CH9"));
@@ -154,8 +150,6 @@ namespace Agilent.B1500.Test.Methods.Tests
 			Add(data, "Empty");
 			Add(data, "B");
 			Assert.Throws<DuplicateNameException>(() => Add(data, "empty"));
-			Assert.Throws<DuplicateNameException>(() => data.PatternList.Rename("B", "EMPTY"));
-			Assert.Throws<InvalidAlwgPatternNameException>(() => data.PatternList.Rename("B", "B*"));
 			Assert.Throws<EmptyAlwgChannelNameException>(() => l.Add(Ch("")));
 			Assert.Throws<InvalidAlwgChannelNameException>(() => l.Add(Ch("CH 1")));
 			l.Add(Ch("CH1"));

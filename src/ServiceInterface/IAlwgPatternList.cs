@@ -22,15 +22,5 @@ namespace Agilent.B1500.Test.Methods.ServiceInterface
 		/// Tells whether a pattern of the given name exists.
 		/// </summary>
 		bool Contains(string name);
-
-		/// <summary>
-		/// Removes the pattern of the given name.
-		/// </summary>
-		void Remove(string name);
-
-		/// <summary>
-		/// Renames a pattern; the new name must not belong to another pattern.
-		/// </summary>
-		void Rename(string oldName, string newName);
 	}
 }

@@ -23,14 +23,6 @@ namespace Agilent.B1500.Analysis.Methods
 		}
 
 		/// <summary>
-		/// The lock an analysis operation holds while it runs.
-		/// </summary>
-		public object SyncRoot
-		{
-			get { return syncRoot; }
-		}
-
-		/// <summary>
 		/// The vector set last given to <see cref="SetVectorDataSet"/>, or null.
 		/// </summary>
 		public NamedVectorSet VectorDataSet

@@ -23,13 +23,11 @@ namespace Agilent.B1500.DataModels
 		public IQualifiedDouble MinValue
 		{
 			get { return minValue; }
-			set { minValue = value; }
 		}
 
 		public IQualifiedDouble MaxValue
 		{
 			get { return maxValue; }
-			set { maxValue = value; }
 		}
 	}
 }

@@ -9,8 +9,6 @@ namespace Agilent.B1500.Nls
 	[Serializable]
 	public class NlsException : Exception
 	{
-		public NlsException() { }
-
 		public NlsException(string message) : base(message) { }
 
 		public NlsException(string message, Exception inner) : base(message, inner) { }

@@ -6,6 +6,5 @@ namespace Agilent.B1500.Scripting
 	/// </summary>
 	public interface IFunction
 	{
-		string Label { get; }
 	}
 }
