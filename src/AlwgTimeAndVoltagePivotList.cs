@@ -59,14 +59,20 @@ namespace Agilent.B1500.Test.Methods
         if( value == null )
           throw new ArgumentNullException();
         
-        // Treat Overflow
-        if( Count > (AlwgTimeAndVoltagePivotTraits.MaxPivotsNumber - 1) )
+        // Treat Overflow: only an append adds a pivot
+        if( (index >= Count) && (Count > (AlwgTimeAndVoltagePivotTraits.MaxPivotsNumber - 1)) )
           throw new ArgumentOutOfRangeException();
 
         // Replace
         if( index < Count )
+        {
+          // Throws ArgumentException, before the old entry goes, if another pivot already has
+          // this time.
+          int other = IndexOf( value.Time );
+          if( (other >= 0) && (other != index) )
+            throw new ArgumentException();
           pivots.RemoveAt( index );
-        // Throws ArgumentException if another pivot already has this time.
+        }
         Add( value );
       }
     }
@@ -107,15 +113,24 @@ namespace Agilent.B1500.Test.Methods
     }    
     /// <summary>
     /// Removes and re-adds under the new time so the sort key stays right. An unknown time gives
-    /// index -1 and the indexer throws.
+    /// index -1 and the indexer throws; a refused new time leaves the pivot where it was.
     /// </summary>
     public void Move( double time, double newTime )
     {
       int index = IndexOf( time );
       IAlwgTimeAndVoltagePivot pivot = this[index];
       Remove( time );
-      pivot.Time = newTime;
-      Add( pivot );
+      try
+      {
+        pivot.Time = newTime;
+        Add( pivot );
+      }
+      catch
+      {
+        pivot.Time = time;
+        pivots.Add( time, pivot );
+        throw;
+      }
     }
     public void Clear()
     {
@@ -221,7 +236,7 @@ namespace Agilent.B1500.Test.Methods
     // IEnumerable Implementation
     public IEnumerator GetEnumerator()
     {
-      return pivots.GetEnumerator();
+      return pivots.Values.GetEnumerator();
     }
 
     // IPackable Implementation

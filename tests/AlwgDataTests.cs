@@ -49,6 +49,12 @@ namespace Agilent.B1500.Test.Methods.Tests
 			s.Add(0, 3, true);
 			s.Add(1e-8, 1, false);
 			Assert.Equal(new[] { 0, 1e-8, 4e-8 }, Enumerable.Range(0, 3).Select(i => s[i].Time));
+			Assert.Equal(new[] { 0, 1e-8, 4e-8 }, s.Cast<IAlwgTimeAndVoltagePivot>().Select(p => p.Time));
+			// A refused time leaves every pivot in place.
+			Assert.Throws<ArgumentException>(() => s.Move(0, 1e-8));
+			Assert.Throws<ArgumentOutOfRangeException>(() => s.Move(0, -1));
+			Assert.Throws<ArgumentException>(() => ((AlwgTimeAndVoltagePivotList)s)[0] = new AlwgTimeAndVoltagePivot(1e-8, 9, true));
+			Assert.Equal(new[] { 0, 1e-8, 4e-8 }, Enumerable.Range(0, 3).Select(i => s[i].Time));
 			Assert.True(s.PulseSwitchNormalState);
 			Assert.True(s.PulseSwitchTransition);
 			s.Move(s[1].Time, 8e-8);
