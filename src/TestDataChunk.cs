@@ -4,6 +4,7 @@ namespace Agilent.B1500.Test.Methods
 	using System.Collections;
 	using System.IO;
 	using System.Xml.Serialization;
+	using System.Runtime.Serialization;
 	using System.Runtime.Serialization.Formatters;
 	using System.Runtime.Serialization.Formatters.Binary;
 	using Agilent.B1500.Compression.Zip;
@@ -160,8 +161,8 @@ namespace Agilent.B1500.Test.Methods
 			{
 				BinaryFormatter binary = new BinaryFormatter();
 				binary.TypeFormat = FormatterTypeStyle.XsdString;
-				int count = (this.samples.Length > 0) ? this.samples[0].Length : 1;
-				DataModels.QualifiedDouble[][] unit = new DataModels.QualifiedDouble[binaryFormattingSampleUnit / count][];
+				int count = (this.samples.Length > 0) ? Math.Max(this.samples[0].Length, 1) : 1;
+				DataModels.QualifiedDouble[][] unit = new DataModels.QualifiedDouble[Math.Max(binaryFormattingSampleUnit / count, 1)][];
 				for (int position = 0; (position < this.samples.Length) || (buffer.Length == 0); /*nop*/)
 				{
 					int remaining = this.samples.Length - position;
@@ -188,6 +189,7 @@ namespace Agilent.B1500.Test.Methods
 				new ZipCompressor().Decompress(compression, CompressionEntry, buffer);
 				buffer.Position = 0;
 				BinaryFormatter binary = new BinaryFormatter();
+				binary.Binder = new SampleBinder();
 				ArrayList chunks = new ArrayList();
 				int count = 0;
 				while (buffer.Position < buffer.Length)
@@ -203,6 +205,28 @@ namespace Agilent.B1500.Test.Methods
 					Array.Copy(group, 0, this.samples, position, group.Length);
 					position += group.Length;
 				}
+			}
+		}
+
+		/// <summary>
+		/// Lets the formatter make the data models' own types and arrays of them, and no other type.
+		/// </summary>
+		private sealed class SampleBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				System.Reflection.Assembly models = typeof(DataModels.QualifiedDouble).Assembly;
+				Type type = (new System.Reflection.AssemblyName(assemblyName).Name == models.GetName().Name) ? models.GetType(typeName) : null;
+				Type element = type;
+				while ((element != null) && element.HasElementType)
+				{
+					element = element.GetElementType();
+				}
+				if ((element == null) || (element.Namespace != typeof(DataModels.QualifiedDouble).Namespace))
+				{
+					throw new SerializationException("Samples may not hold " + typeName + ".");
+				}
+				return type;
 			}
 		}
 	}

@@ -1,7 +1,14 @@
 namespace Agilent.B1500.Test.Methods.Tests
 {
 	using System;
+	using System.Collections;
+	using System.IO;
+	using System.Linq;
+	using System.Runtime.Serialization;
+	using System.Runtime.Serialization.Formatters.Binary;
+	using System.Threading.Tasks;
 	using Agilent.B1500.Analysis.Methods;
+	using Agilent.B1500.Compression.Zip;
 	using Agilent.B1500.DataModels;
 	using Agilent.B1500.Scripting;
 	using Agilent.B1500.Scripting.ServiceInterface;
@@ -74,21 +81,32 @@ namespace Agilent.B1500.Test.Methods.Tests
 		}
 
 		[Fact]
-		public void CompressedSamplesRestoreChunkOfNoneAndManyUnits()
+		public void CompressedSamplesRestoreChunksOfAnyShapeAndRefuseOtherTypes()
 		{
-			foreach (int rows in new[] { 0, 5000 })
+			foreach (int[] shape in new[] { new[] { 0, 2 }, new[] { 5000, 2 }, new[] { 2, 4097 }, new[] { 1, 0 } })
 			{
+				int rows = shape[0];
 				QualifiedDouble[][] samples = new QualifiedDouble[rows][];
 				for (int n = 0; n < rows; n++)
-					samples[n] = new[] { new QualifiedDouble(n), new QualifiedDouble(-n, 4, 0.5, new InvalidValidityQualifier()) };
+					samples[n] = Enumerable.Range(0, shape[1]).Select(c => c % 2 == 0 ? new QualifiedDouble(n) : new QualifiedDouble(-n, 4, 0.5, new InvalidValidityQualifier())).ToArray();
 				TestDataChunk copy = new TestDataChunk();
-				copy.CompressedBinaryFormattedSamples = new TestDataChunk(new DatumDescriptorSet(new[] { v, i }), 10, samples).CompressedBinaryFormattedSamples;
+				Task<byte[]> compressed = Task.Run(() => new TestDataChunk(new DatumDescriptorSet(new[] { v, i }), 10, samples).CompressedBinaryFormattedSamples);
+				Assert.True(compressed.Wait(TimeSpan.FromMinutes(1)), "compressing does not end");
+				copy.CompressedBinaryFormattedSamples = compressed.Result;
 				Assert.Equal(rows, copy.DataSamples.Length);
 				for (int n = 0; n < rows; n++)
 				{
-					Assert.Equal(n, copy.DataSamples[n][0].Value);
-					AssertSample(samples[n][1], copy.DataSamples[n][1]);
+					Assert.Equal(shape[1], copy.DataSamples[n].Length);
+					for (int c = 0; c < shape[1]; c++)
+						AssertSample(samples[n][c], copy.DataSamples[n][c]);
 				}
+			}
+			using (MemoryStream formatted = new MemoryStream(), zipped = new MemoryStream())
+			{
+				new BinaryFormatter().Serialize(formatted, new ArrayList { 1.0 });
+				formatted.Position = 0;
+				new ZipCompressor().Compress(formatted, zipped, TestDataChunk.CompressionEntry);
+				Assert.Throws<SerializationException>(() => new TestDataChunk().CompressedBinaryFormattedSamples = zipped.ToArray());
 			}
 		}
 
