@@ -174,7 +174,7 @@ namespace Agilent.B1500.Test.Methods
 		{
 			try
 			{
-				TestSetup testSetup = this.GetBoundSetup();
+				TestSetup testSetup = this.GetTestSetup();
 				if (!testSetup.Run())
 				{
 					throw new ScripityProgramIFace.PluginAbortedException();
@@ -212,7 +212,7 @@ namespace Agilent.B1500.Test.Methods
 			{
 				throw new System.ArgumentException("Package is not for Test Setup.");
 			}
-			this.GetBoundSetup().Import(package);
+			this.GetTestSetup().Import(package);
 		}
 
 		/// <summary>
@@ -222,7 +222,7 @@ namespace Agilent.B1500.Test.Methods
 		public Transport.PluginData Export()
 		{
 			Transport.TestSetup envelope;
-			this.GetBoundSetup().Export(out envelope);
+			this.GetTestSetup().Export(out envelope);
 			return new Transport.PluginData("TestSetup", envelope);
 		}
 
@@ -232,6 +232,9 @@ namespace Agilent.B1500.Test.Methods
 			base.OnSave();
 		}
 
+		/// <summary>
+		/// Shows a setup that cannot be had as a NullTestSetup; import, run and export use GetTestSetup, so they fail instead.
+		/// </summary>
 		private TestSetup GetBoundSetup()
 		{
 			try

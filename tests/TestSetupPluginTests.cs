@@ -118,7 +118,9 @@ namespace Agilent.B1500.Test.Methods.Tests
 			Assert.Equal("v", ((SampleTestSetup)clone).Value);
 			original.TestSetupBinding.ModuleId = Guid.NewGuid();
 			Assert.IsType<NullTestSetup>(original.TestSetup);
-			original.Run(ScriptContext.CreatePoolWithBuiltins());
+			Assert.Throws<InvalidOperationException>(() => original.Run(ScriptContext.CreatePoolWithBuiltins()));
+			Assert.Throws<InvalidOperationException>(() => original.Export());
+			Assert.Throws<InvalidOperationException>(() => original.Import(new TestSetupPlugin(setup).Export()));
 			Assert.Equal(0, setup.Runs);
 		}
 	}
