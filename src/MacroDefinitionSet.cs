@@ -55,10 +55,12 @@ namespace Agilent.B1500.Test.Methods
 			set
 			{
 				// Items are replaced in bulk without the maxCount check, so a loaded list can be
-				// larger than 20.
+				// larger than 20. The set's queries are passed on to the new items.
 				Throw.ForNullItem( value );
 				items.Clear();
 				items.AddRange( value );
+				SetFunctionQuery( functionQuery );
+				SetVariableQuery( variableQuery );
 			}
 		}
 

@@ -103,8 +103,8 @@ namespace Agilent.B1500.Test.Methods
         }
         public TestSetup Setup {
             // Lazy load: the first read recalls the setup and caches it until the provider is
-            // replaced or the item is renamed.
-            get { return (setup != null ? setup : setup = GetSetup()); }
+            // replaced or the item is renamed. Locks as WarmUp and Rename do.
+            get { lock (this) { return (setup != null ? setup : setup = GetSetup()); } }
         }
         public TestSetupProvider.Binding ProviderBinding {
             get { return provider; }
