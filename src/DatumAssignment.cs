@@ -7,7 +7,7 @@ using Agilent.B1500.Scripting.Program.ServiceInterface;
 using Agilent.B1500.Scripting.ServiceInterface;
 using Agilent.B1500.Test.Methods.ServiceInterface;
 
-using XmlSerializeAttribute = System.Xml.Serialization.XmlIgnoreAttribute;
+using XmlIgnoreAttribute = System.Xml.Serialization.XmlIgnoreAttribute;
 using XmlRootAttribute = System.Xml.Serialization.XmlRootAttribute;
 
 namespace Agilent.B1500.Test.Methods
@@ -60,7 +60,7 @@ namespace Agilent.B1500.Test.Methods
 		}
 		#endregion	// Public Constructor
 		#region Public Properties
-		[XmlSerialize]
+		[XmlIgnore]
 		IDatumDescriptor IDatumAssignment.Lhs
 		{
 			get { return Lhs; }
@@ -85,12 +85,12 @@ namespace Agilent.B1500.Test.Methods
 			}
 		}
 
-		[XmlSerialize]
+		[XmlIgnore]
 		IDatumDescriptorSet IDatumAssignment.LhsSet
 		{
 			get { return LhsSet; }
 		}
-		[XmlSerialize]
+		[XmlIgnore]
 		public DatumDescriptorSet LhsSet
 		{
 			get { return lhsSet; }
@@ -101,7 +101,7 @@ namespace Agilent.B1500.Test.Methods
 			}
 		}
 
-		[XmlSerialize]
+		[XmlIgnore]
 		IDatumDescriptor IDatumAssignment.Rhs
 		{
 			get { return Rhs; }
@@ -122,12 +122,12 @@ namespace Agilent.B1500.Test.Methods
 			}
 		}
 
-		[XmlSerialize]
+		[XmlIgnore]
 		IDatumDescriptorSet IDatumAssignment.RhsSet
 		{
 			get { return RhsSet; }
 		}
-		[XmlSerialize]
+		[XmlIgnore]
 		public DatumDescriptorSet RhsSet
 		{
 			get { return rhsSet; }

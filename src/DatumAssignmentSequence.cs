@@ -5,7 +5,7 @@ using Agilent.B1500.DataModels;
 using Agilent.B1500.InterOpModels;
 using Agilent.B1500.Test.Methods.ServiceInterface;
 
-using XmlSerializeAttribute = System.Xml.Serialization.XmlIgnoreAttribute;
+using XmlIgnoreAttribute = System.Xml.Serialization.XmlIgnoreAttribute;
 using XmlRootAttribute = System.Xml.Serialization.XmlRootAttribute;
 
 namespace Agilent.B1500.Test.Methods
@@ -65,7 +65,7 @@ namespace Agilent.B1500.Test.Methods
 			get { return lhsSet.Count == 0 ? items.Count : lhsSet.Count; }
 		}
 
-		[XmlSerialize]
+		[XmlIgnore]
 		public DatumDescriptorSet LhsSet
 		{
 			get { return lhsSet; }
@@ -79,7 +79,7 @@ namespace Agilent.B1500.Test.Methods
 					da.LhsSet = lhsSet;
 			}
 		}
-		[XmlSerialize]
+		[XmlIgnore]
 		public DatumDescriptorSet RhsSet
 		{
 			get { return rhsSet; }
@@ -94,7 +94,7 @@ namespace Agilent.B1500.Test.Methods
 			}
 		}
 
-		[XmlSerialize]
+		[XmlIgnore]
 		IDatumAssignment IDatumAssignmentSequence.this[int index]
 		{
 			get { return this[index]; }

@@ -8,7 +8,7 @@ using Agilent.B1500.Scripting.Program.ServiceInterface;
 using Agilent.B1500.Test.Methods.ServiceInterface;
 using Agilent.B1500.Transport;
 
-using XmlSerializeAttribute = System.Xml.Serialization.XmlIgnoreAttribute;
+using XmlIgnoreAttribute = System.Xml.Serialization.XmlIgnoreAttribute;
 using XmlRootAttribute = System.Xml.Serialization.XmlRootAttribute;
 
 namespace Agilent.B1500.Test.Methods
@@ -56,12 +56,12 @@ namespace Agilent.B1500.Test.Methods
 			get { return assignments.LhsSet.Count > 0; }
 		}
 
-		[XmlSerialize]
+		[XmlIgnore]
 		IDatumAssignmentSequence IExternalOutputDefinition.Assignments
 		{
 			get { return Assignments; }
 		}
-		[XmlSerialize]
+		[XmlIgnore]
 		public DatumAssignmentSequence Assignments
 		{
 			get { return assignments; }
