@@ -232,10 +232,10 @@ namespace Agilent.B1500.Test.Methods
                 if (suite != null)
                     SetUp(new ScriptContext(pool));
             }
-            catch (NlsException Exception)
+            catch (NlsException e)
             {
                 // Only NlsException is wrapped; other exceptions pass through unchanged.
-                throw new PluginAbendException(Exception);
+                throw new PluginAbendException(e);
             }
         }
 

@@ -159,8 +159,8 @@ namespace Agilent.B1500.Test.Methods
 		public void CollectVectors(DatumDescriptorSet collection)
 		{
 			Throw.ForNull(collection);
-			IdentifiableScriptObjectPool targetScope1 = pool.QueryObjectsByIDAndTypedEvaluationType(typeof(Variable), typeof(VectorDataType));
-			Collect(targetScope1, collection);
+			IdentifiableScriptObjectPool targetScope = pool.QueryObjectsByIDAndTypedEvaluationType(typeof(Variable), typeof(VectorDataType));
+			Collect(targetScope, collection);
 		}
 
 		public void CollectFunctions(DatumDescriptorSet collection)

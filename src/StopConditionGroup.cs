@@ -48,15 +48,15 @@ namespace Agilent.B1500.Test.Methods
 
 		private bool EvaluateConditions(IStopConditionData data)
 		{
-			bool allEvaluated = false;
+			bool anyUnmet = false;
 			foreach (IStopCondition condition in this.conditions)
 			{
 				if (!condition.Evaluate(data))
 				{
-					allEvaluated = true;
+					anyUnmet = true;
 				}
 			}
-			return !allEvaluated;
+			return !anyUnmet;
 		}
 	}
 }

@@ -256,10 +256,10 @@ namespace Agilent.B1500.Test.Methods
 		public void Pack(TransportTraits.Output.ITabular catalog, Transport.IParameterPack package)
 		{
 			Throw.ForNullArgs(catalog, package);
-			for (int item = 0; item < this.items.Count; item += 1)
+			for (int index = 0; index < this.items.Count; index += 1)
 			{
-				DatumDefinition datum = (DatumDefinition)this.items[item];
-				package.AddParameter(catalog.Data, item, datum.Datum.Name);
+				DatumDefinition datum = (DatumDefinition)this.items[index];
+				package.AddParameter(catalog.Data, index, datum.Datum.Name);
 			}
 		}
 
@@ -272,11 +272,11 @@ namespace Agilent.B1500.Test.Methods
 		{
 			Throw.ForNullArgs(catalog, package);
 			this.items.Clear();
-			int[] vector = package.Parameters.IndicesOf(catalog.Data);
-			for (int item = 0; item < vector.Length; item += 1)
+			int[] indices = package.Parameters.IndicesOf(catalog.Data);
+			for (int index = 0; index < indices.Length; index += 1)
 			{
 				string name = null;
-				package.Parameters[vector[item]].GetValue(ref name);
+				package.Parameters[indices[index]].GetValue(ref name);
 				DatumDefinition pair = new DatumDefinition();
 				pair.Datum = new DataModels.DatumDescriptor(name);
 				this.items.Add(pair);

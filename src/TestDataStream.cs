@@ -46,9 +46,9 @@ namespace Agilent.B1500.Test.Methods
 		/// Initializes a new instance of the <c>TestDataStream</c> class.
 		/// </summary>
 		/// <param name="data">Set of descriptors.</param>
-		/// <param name="partinsionSize">Size of a partition.</param>
+		/// <param name="partitionSize">Size of a partition.</param>
 		/// <param name="stopCondition">Condition to stop.</param>
-		public TestDataStream(DataModels.DatumDescriptorSet data, int partinsionSize, IStopCondition stopCondition) : base(data, partinsionSize)
+		public TestDataStream(DataModels.DatumDescriptorSet data, int partitionSize, IStopCondition stopCondition) : base(data, partitionSize)
 		{
 			this.chunkCache = null;
 			this.writer = (stopCondition == null) ? new Writer(this) : new StopConditionalWriter(this, stopCondition);
@@ -275,7 +275,7 @@ namespace Agilent.B1500.Test.Methods
 					return -1;
 				}
 				this.target.WriteImpl(samples);
-				this.conditionCompleted = this.stopCondition.Evaluate(this.stopConditionData.Updata(samples));
+				this.conditionCompleted = this.stopCondition.Evaluate(this.stopConditionData.Update(samples));
 				if (this.conditionCompleted)
 				{
 					return -1;
@@ -297,7 +297,7 @@ namespace Agilent.B1500.Test.Methods
 				{
 					DataModels.IQualifiedDouble[] one = samples[scan];
 					this.target.WriteImpl(one);
-					if (this.stopCondition.Evaluate(this.stopConditionData.Updata(one)))
+					if (this.stopCondition.Evaluate(this.stopConditionData.Update(one)))
 					{
 						this.conditionCompleted = true;
 						return -1;
@@ -318,7 +318,7 @@ namespace Agilent.B1500.Test.Methods
 					this.samples = null;
 				}
 
-				public StopConditionData Updata(DataModels.IQualifiedDouble[] samples)
+				public StopConditionData Update(DataModels.IQualifiedDouble[] samples)
 				{
 					Throw.ForNull(samples);
 					this.samples = samples;

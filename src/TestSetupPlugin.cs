@@ -7,8 +7,8 @@ namespace Agilent.B1500.Test.Methods
 	using Scripting = Agilent.B1500.Scripting;
 	using Transport = Agilent.B1500.Transport;
 
-	using ScripityProgram = Agilent.B1500.Scripting.Program;
-	using ScripityProgramIFace = Agilent.B1500.Scripting.Program.ServiceInterface;
+	using ScriptingProgram = Agilent.B1500.Scripting.Program;
+	using ScriptingProgramIFace = Agilent.B1500.Scripting.Program.ServiceInterface;
 	using LibraryIFace = Agilent.B1500.Library.ServiceInterface;
 	using AnalysisMethods = Agilent.B1500.Analysis.Methods;
 	using Agilent.B1500.Nls;
@@ -18,7 +18,7 @@ namespace Agilent.B1500.Test.Methods
 	/// </summary>
 	/// <remarks>As other plug-in functions, this plug-in is registered to firmware registry.</remarks>
 	[Guid("CE138B16-45C6-4cfa-97F2-FCA59835EDAB"), XmlRoot("TestSetupPlugin", Namespace = "Agilent.B1500.Test.Methods"), Library.FunctionModule(typeof(CodeModule), typeof(DataModule), typeof(LibraryIFace.PrivateProfile), ModificationControl = false)]
-	public class TestSetupPlugin : Library.FunctionModule, ServiceInterface.ITestSetupPlugin, ScripityProgram.IPluginExecutable
+	public class TestSetupPlugin : Library.FunctionModule, ServiceInterface.ITestSetupPlugin, ScriptingProgram.IPluginExecutable
 	{
 		/// <summary>
 		/// Delegate to convert the given test setup to another test setup.
@@ -32,7 +32,7 @@ namespace Agilent.B1500.Test.Methods
 		private static TestSetupConverter tracerTestConverter = new TestSetupConverter(TestSetupConverterFallback);
 
 		private TestSetup.Binding setup;
-		private ScripityProgram.GetExternalScriptObjectPoolCallBack extIdentQuery;
+		private ScriptingProgram.GetExternalScriptObjectPoolCallBack extIdentQuery;
 		private Scripting.IdentifiableScriptObjectPool runtimePool;
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace Agilent.B1500.Test.Methods
 		{
 			Throw.ForNull(setup);
 			this.setup = new TestSetup.Binding(setup);
-			this.extIdentQuery = new ScripityProgram.GetExternalScriptObjectPoolCallBack(TestSetupPlugin.Fallback);
+			this.extIdentQuery = new ScriptingProgram.GetExternalScriptObjectPoolCallBack(TestSetupPlugin.Fallback);
 			this.runtimePool = null;
 		}
 
@@ -79,7 +79,7 @@ namespace Agilent.B1500.Test.Methods
 		protected TestSetupPlugin(TestSetupPlugin x)
 		{
 			this.setup = new TestSetup.Binding(x.setup.Bound.Clone() as TestSetup);
-			this.extIdentQuery = new ScripityProgram.GetExternalScriptObjectPoolCallBack(TestSetupPlugin.Fallback);
+			this.extIdentQuery = new ScriptingProgram.GetExternalScriptObjectPoolCallBack(TestSetupPlugin.Fallback);
 			this.runtimePool = null;
 		}
 
@@ -147,17 +147,17 @@ namespace Agilent.B1500.Test.Methods
 			{
 				throw new AnalysisMethods.ServiceInterface.AnalysisOperationTimeoutException((int)preprocessTimeout.TotalSeconds);
 			}
-			TestSetup plan = this.GetBoundSetup();
-			plan.SetExternalScriptContextQuery(new ScriptContextQuery(this.CreateRuntimeExternalScriptContext));
-			plan.Evaluate(new ScriptContext(pool));
-			plan.BindOutput(analysisSuiteSelector);
-			plan.GetSetupInfo(ref setupInfo);
+			TestSetup testSetup = this.GetBoundSetup();
+			testSetup.SetExternalScriptContextQuery(new ScriptContextQuery(this.CreateRuntimeExternalScriptContext));
+			testSetup.Evaluate(new ScriptContext(pool));
+			testSetup.BindOutput(analysisSuiteSelector);
+			testSetup.GetSetupInfo(ref setupInfo);
 		}
 
 		public void GetSetupInfo(ref DataModels.SetupInfo setupInfo)
 		{
-			TestSetup plan = this.GetBoundSetup();
-			plan.GetSetupInfo(ref setupInfo);
+			TestSetup testSetup = this.GetBoundSetup();
+			testSetup.GetSetupInfo(ref setupInfo);
 		}
 
 		public string GetLineString()
@@ -177,13 +177,13 @@ namespace Agilent.B1500.Test.Methods
 				TestSetup testSetup = this.GetTestSetup();
 				if (!testSetup.Run())
 				{
-					throw new ScripityProgramIFace.PluginAbortedException();
+					throw new ScriptingProgramIFace.PluginAbortedException();
 				}
 				testSetup.Flush(new ScriptContext(pool));
 			}
 			catch (NlsException e)
 			{
-				throw new ScripityProgramIFace.PluginAbendException(e);
+				throw new ScriptingProgramIFace.PluginAbendException(e);
 			}
 		}
 
