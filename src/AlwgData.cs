@@ -33,8 +33,8 @@ namespace Agilent.B1500.Test.Methods
 		{
 			// The pattern list is cloned first and the sequence clone is rebound to it, so the
 			// copy's sequences point at the copy's patterns rather than the source's.
-			patternList = (AlwgPatternList)((ICloneable)src.PatternList).Clone();
-			sequenceList = ((AlwgPatternSequenceList)src.PatternSequenceList).Clone(patternList);
+			patternList = (AlwgPatternList)src.patternList.Clone();
+			sequenceList = src.sequenceList.Clone(patternList);
 		}
 		#endregion
 
@@ -169,8 +169,7 @@ namespace Agilent.B1500.Test.Methods
 			Pack(primitiveSetup.CreateTestParameterPack());
 			global::Agilent.B1500.Transport.TestSetup testSetup = new global::Agilent.B1500.Transport.TestSetup(AlwgData.PACKAGE_SETUP_NAME, primitiveSetup);
 			TestSetupPackage testSetupPackage = new TestSetupPackage(testSetup);
-			PackageTransporter transporter = testSetupPackage.CreateTransporter();
-			return transporter;
+			return testSetupPackage.CreateTransporter();
 		}
 
 		public void Import(PackageTransporter transporter)

@@ -48,8 +48,8 @@ namespace Agilent.B1500.Test.Methods
 			public byte[] ToByteArray()
 			{
 				byte[] bytes = new byte[ByteLength];
-				bytes[0] = unchecked((byte)0);
-				bytes[1] = unchecked((byte)0);
+				bytes[0] = 0;
+				bytes[1] = 0;
 				bytes[2] = unchecked((byte)(this.Count >> 8));
 				bytes[3] = unchecked((byte)(this.Count & 0xFF));
 				for (int i = 4; i < ByteLength; i++)
@@ -105,8 +105,8 @@ namespace Agilent.B1500.Test.Methods
 			public byte[] ToByteArray()
 			{
 				byte[] bytes = new byte[ByteLength];
-				bytes[0] = unchecked((byte)0);
-				bytes[1] = unchecked((byte)0);
+				bytes[0] = 0;
+				bytes[1] = 0;
 				bytes[2] = unchecked((byte)(this.Count >> 8));
 				bytes[3] = unchecked((byte)(this.Count & 0xFF));
 				for (int i = 4; i < ByteLength; i++)
@@ -368,7 +368,7 @@ namespace Agilent.B1500.Test.Methods
 
 			long index = 0;
 
-			WaveformHeader header = new WaveformHeader((ushort)wfmList.Count);
+			WaveformHeader header = new WaveformHeader(wfmList.Count);
 			header.ToByteArray().CopyTo(bytes, index);
 			index += WaveformHeader.ByteLength;
 

@@ -50,8 +50,8 @@ namespace Agilent.B1500.Test.Methods
 
 			// Copies the shape through its own Clone, so edits to the copy's shape do not change
 			// the source.
-			this.name = (string)pattern.Name.Clone();
-			this.shape = (AlwgPatternShapeBase) ((ICloneable)pattern.Shape).Clone();
+			this.name = pattern.Name;
+			this.shape = (AlwgPatternShapeBase)pattern.shape.Clone();
 		}
 		#endregion
 
@@ -305,8 +305,7 @@ namespace Agilent.B1500.Test.Methods
 			Pack(primitiveSetup.CreateTestParameterPack());
 			global::Agilent.B1500.Transport.TestSetup testSetup = new global::Agilent.B1500.Transport.TestSetup(AlwgPattern.PACKAGE_SETUP_NAME, primitiveSetup);
 			TestSetupPackage testSetupPackage = new TestSetupPackage(testSetup);
-			PackageTransporter transporter = testSetupPackage.CreateTransporter();
-			return transporter;
+			return testSetupPackage.CreateTransporter();
 		}
 
 		public void Import(PackageTransporter transporter)

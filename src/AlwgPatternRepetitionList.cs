@@ -70,8 +70,7 @@ namespace Agilent.B1500.Test.Methods
 			if (repetition < MinLoopCount || repetition > MaxLoopCount) {
 				throw new ArgumentOutOfRangeException();
 			}
-			int index = repetitions.Add(repetition);
-			return index;
+			return repetitions.Add(repetition);
 		}
 		public void RemoveAt(int index)
 		{

@@ -83,9 +83,8 @@ namespace Agilent.B1500.Test.Methods
       // Argument Validation
       if( pivot == null ) return false;
       // For all members
-      double myTime = Time;
       // Exact floating-point comparison of all three members; no tolerance is applied.
-      if( myTime.Equals( pivot.Time ) )
+      if( Time.Equals( pivot.Time ) )
         if( Voltage.Equals( pivot.Voltage ) )
           return PulseSwitch.Equals( pivot.PulseSwitch );
       return false;

@@ -106,8 +106,7 @@ namespace Agilent.B1500.Test.Methods
 		private bool IsConditionComplete(IQualifiedDouble target)
 		{
 			// The qualifier of the looked-up datum is ignored; only its value is compared.
-			double	value	= target.Value;
-			return relation.Evaluate(value, threshold);
+			return relation.Evaluate(target.Value, threshold);
 		}
 		#endregion	// Private
 	}

@@ -22,7 +22,7 @@ namespace Agilent.B1500.Test.Methods
 		#region Public Methods
 		public bool Evaluate( IStopConditionData data )
 		{
-			return double.IsNaN( data.Lookup( datum ).Value ) ? true : false;
+			return double.IsNaN( data.Lookup( datum ).Value );
 		}
 		#endregion
 	}

@@ -33,7 +33,7 @@ namespace Agilent.B1500.Test.Methods
 			// delay.
 			this.bound = rank * 2;
 			// -1 means no input yet; the first Shift(value) moves it to 0.
-			this.pivot = -(1);	// Reactivate.
+			this.pivot = -1;	// Reactivate.
 			this.vector = attachee;
 			((ScriptDataType)vector).Obj = CreateVector(bound + 1);
 		}
@@ -50,7 +50,7 @@ namespace Agilent.B1500.Test.Methods
 		/// </summary>
 		public virtual void Reset()
 		{
-			pivot = (-1);
+			pivot = -1;
 		}
 		/// <summary>
 		/// Evaluates signal queue each time an input arrived.
@@ -75,7 +75,7 @@ namespace Agilent.B1500.Test.Methods
 		protected static IQualifiedDouble[] CreateValues(int length)
 		{
 			// Every slot holds the same NaN instance.
-			return CreateValues(length, (IQualifiedDouble)new QualifiedDouble(Double.NaN));
+			return CreateValues(length, new QualifiedDouble(Double.NaN));
 		}
 		protected static IQualifiedDouble[] CreateValues(int length, IQualifiedDouble value)
 		{
