@@ -120,10 +120,10 @@ namespace Agilent.B1500.Test.Methods
 
 		class Waveform
 		{
-			static readonly double MinVoltage = -40.0;
-			static readonly double MaxVoltage = 40.0;
-			static readonly double MinInterval = 10.0e-9;
-			static readonly double MaxInterval = 0.67108863;
+			static readonly double MinVoltage = AlwgTimeAndVoltagePivotTraits.MinVoltage;
+			static readonly double MaxVoltage = AlwgTimeAndVoltagePivotTraits.MaxVoltage;
+			static readonly double MinInterval = AlwgTimeAndVoltagePivotTraits.MinDeltaTime;
+			static readonly double MaxInterval = AlwgTimeAndVoltagePivotTraits.MaxDeltaTime;
 
 			/// <summary>
 			/// Voltages are sent in microvolt units, so the limits are -40,000,000 and 40,000,000.
@@ -301,7 +301,7 @@ namespace Agilent.B1500.Test.Methods
 		public byte[] SequenceToByteArray()
 		{
 			// A 20-byte header plus 6 bytes per column; 3 columns give 38 bytes.
-			int length = 20 + (this.Sequences.Count * 6);
+			int length = SequenceHeader.ByteLength + (this.Sequences.Count * Sequence.ByteLength);
 			byte[] bytes = new byte[length];
 
 			long index = 0;

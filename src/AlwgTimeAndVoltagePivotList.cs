@@ -255,7 +255,7 @@ namespace Agilent.B1500.Test.Methods
       // parameter index.
       AlwgDataTransportTraits.Pattern.Shape.TimeAndVoltagePivotList traits = TransportTraits.TimeAndVoltagePivotListTraits( index );
       
-      package.AddParameter( TransportTraits.Type, index, "TimeAndVoltagePivotList" );
+      package.AddParameter( TransportTraits.Type, index, AlwgDataTransportTraits.Pattern.Shape.TimeAndVoltagePivotList.Type );
       for( int i = 0; i < Count; i++ )
       {
         AlwgTimeAndVoltagePivot pivot = (AlwgTimeAndVoltagePivot)this[i];

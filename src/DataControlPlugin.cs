@@ -229,9 +229,9 @@ namespace Agilent.B1500.Test.Methods
         {
             // This name must stay equal to the provider's Name and Keyword, which return the same
             // text.
-            GenericSetup setup = new GenericSetup("Data Store Control");
+            GenericSetup setup = new GenericSetup(TransportTraits.DataControl.Plugin.Type);
             Pack(setup.CreateParameterPack());
-            return new PluginData("Data Store Control", setup);
+            return new PluginData(TransportTraits.DataControl.Plugin.Type, setup);
         }
 
         #endregion
@@ -257,14 +257,14 @@ namespace Agilent.B1500.Test.Methods
 
         private void Pack(IParameterPack package)
         {
-            package.AddParameter("Volatilized", 0, volatilized);
+            package.AddParameter(TransportTraits.DataControl.Setup.Volatilized, 0, volatilized);
         }
 
         private void Unpack(IParameterPack package)
         {
             // The key must match the one written by Pack, or imported setups silently keep their
             // old value.
-            Parameter parameter = package.Parameters["Volatilized"];
+            Parameter parameter = package.Parameters[TransportTraits.DataControl.Setup.Volatilized];
 
             if (parameter != null)
             {

@@ -311,9 +311,9 @@ namespace Agilent.B1500.Test.Methods
         /// 
         public PluginData Export()
         {
-            GenericSetup setup = new GenericSetup("Display Data Setup"); //not for UI
+            GenericSetup setup = new GenericSetup(TransportTraits.DataSetup.Plugin.Type); //not for UI
             Pack(setup.CreateParameterPack());
-            return new PluginData("Display Data Setup", setup);
+            return new PluginData(TransportTraits.DataSetup.Plugin.Type, setup);
         }
 
         #endregion
@@ -541,7 +541,7 @@ namespace Agilent.B1500.Test.Methods
 
         private void Unpack(IParameterPack package)
         {
-            Parameter parameter = package.Parameters["Name"];
+            Parameter parameter = package.Parameters[TransportTraits.DataSetup.Setup.Name];
 
             if (parameter != null)
             {
@@ -558,7 +558,7 @@ namespace Agilent.B1500.Test.Methods
 
         private void Pack(IParameterPack package)
         {
-            package.AddParameter("Name", 0, name);
+            package.AddParameter(TransportTraits.DataSetup.Setup.Name, 0, name);
             // Keys written here must match those read in Unpack.
             output.Pack(package);
         }

@@ -131,8 +131,8 @@ namespace Agilent.B1500.Test.Methods
 			// Parameters are keyed by row position, which Unpack uses to pair LHS with RHS.
 			for (int i = 0; i < assignments.Count; i++)
 			{
-				package.AddParameter("Output.External.Lhs", i, assignments[i].Lhs.Name);
-				package.AddParameter("Output.External.Rhs", i, assignments[i].Rhs.Name);
+				package.AddParameter(TransportTraits.Output.External.Lhs, i, assignments[i].Lhs.Name);
+				package.AddParameter(TransportTraits.Output.External.Rhs, i, assignments[i].Rhs.Name);
 			}
 		}
 		/// <summary>
@@ -146,7 +146,7 @@ namespace Agilent.B1500.Test.Methods
 			Throw.ForNull(package);
 
 			// Gets output parameter list candidates.
-			int[]	idxLhs = package.Parameters.IndicesOf("Output.External.Lhs");
+			int[]	idxLhs = package.Parameters.IndicesOf(TransportTraits.Output.External.Lhs);
 
 			// Searches parameter list candidates.
 			DatumAssignment[]	das = new DatumAssignment[idxLhs.Length];
@@ -163,7 +163,7 @@ namespace Agilent.B1500.Test.Methods
 
 				// If both index-matched LHS and RHS exist, set RHS item name.
 				// If RHS item name doesn't exist, leave it blank.
-				if ((p = package.Parameters["Output.External.Rhs", index]) != null)
+				if ((p = package.Parameters[TransportTraits.Output.External.Rhs, index]) != null)
 				{
 					string	rhs	= null;
 					p.GetValue(ref rhs);

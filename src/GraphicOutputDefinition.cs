@@ -184,28 +184,28 @@ namespace Agilent.B1500.Test.Methods
 		{
 			Throw.ForNull( package );
 
-			package.AddParameter( "Output.Graph.Enabled", 0, enabled );
-			package.AddParameter( "Output.Graph.AutoScaling", 0, autoScaling );
+			package.AddParameter( TransportTraits.Output.Graph.Enabled, 0, enabled );
+			package.AddParameter( TransportTraits.Output.Graph.AutoScaling, 0, autoScaling );
 
-			package.AddParameter( "Output.Graph.XAxis.Data" ,  0, xAxis.Datum.Name );
-			package.AddParameter( "Output.Graph.XAxis.Scale",  0, ( null == xAxis.ScaleScript ) ? xAxis.Scale.ToString() : xAxis.ScaleScript );
-			if( null != xAxis.LeftBottomScript ) package.AddParameter( "Output.Graph.XAxis.Left",   0, xAxis.LeftBottomScript );
-			else package.AddParameter( "Output.Graph.XAxis.Left",   0, xAxis.LeftBottom.Value );
-			if( null != xAxis.RightTopScript ) package.AddParameter( "Output.Graph.XAxis.Right",  0, xAxis.RightTopScript );
-			else package.AddParameter( "Output.Graph.XAxis.Right",  0, xAxis.RightTop.Value );
-			package.AddParameter( "Output.Graph.XAxis.RunTimeAutoScale", 0, xAxis.RunTimeAutoScale );
+			package.AddParameter( TransportTraits.Output.Graph.XAxis.Data ,  0, xAxis.Datum.Name );
+			package.AddParameter( TransportTraits.Output.Graph.XAxis.Scale,  0, ( null == xAxis.ScaleScript ) ? xAxis.Scale.ToString() : xAxis.ScaleScript );
+			if( null != xAxis.LeftBottomScript ) package.AddParameter( TransportTraits.Output.Graph.XAxis.Left,   0, xAxis.LeftBottomScript );
+			else package.AddParameter( TransportTraits.Output.Graph.XAxis.Left,   0, xAxis.LeftBottom.Value );
+			if( null != xAxis.RightTopScript ) package.AddParameter( TransportTraits.Output.Graph.XAxis.Right,  0, xAxis.RightTopScript );
+			else package.AddParameter( TransportTraits.Output.Graph.XAxis.Right,  0, xAxis.RightTop.Value );
+			package.AddParameter( TransportTraits.Output.Graph.XAxis.RunTimeAutoScale, 0, xAxis.RunTimeAutoScale );
 
 			for( int i = 0; i < yAxes.Count; i ++ )
 			{
 				AxisDatumDefinition item = yAxes[ i ];
-				package.AddParameter( "Output.Graph.YAxis.Data" ,  i, item.Datum.Name );
-				package.AddParameter( "Output.Graph.YAxis.Scale",  i, ( null == item.ScaleScript ) ? item.Scale.ToString() : item.ScaleScript );
-				if( null != item.LeftBottomScript ) package.AddParameter( "Output.Graph.YAxis.Bottom", i, item.LeftBottomScript );
-				else package.AddParameter( "Output.Graph.YAxis.Bottom", i, item.LeftBottom.Value );
-				if( null != item.RightTopScript ) package.AddParameter( "Output.Graph.YAxis.Top",    i, item.RightTopScript );
-				else package.AddParameter( "Output.Graph.YAxis.Top",    i, item.RightTop.Value );
-				package.AddParameter( "Output.Graph.YAxis.Group",  i, item.GroupName );
-				package.AddParameter( "Output.Graph.YAxis.RunTimeAutoScale", i, item.RunTimeAutoScale );
+				package.AddParameter( TransportTraits.Output.Graph.YAxis.Data ,  i, item.Datum.Name );
+				package.AddParameter( TransportTraits.Output.Graph.YAxis.Scale,  i, ( null == item.ScaleScript ) ? item.Scale.ToString() : item.ScaleScript );
+				if( null != item.LeftBottomScript ) package.AddParameter( TransportTraits.Output.Graph.YAxis.Bottom, i, item.LeftBottomScript );
+				else package.AddParameter( TransportTraits.Output.Graph.YAxis.Bottom, i, item.LeftBottom.Value );
+				if( null != item.RightTopScript ) package.AddParameter( TransportTraits.Output.Graph.YAxis.Top,    i, item.RightTopScript );
+				else package.AddParameter( TransportTraits.Output.Graph.YAxis.Top,    i, item.RightTop.Value );
+				package.AddParameter( TransportTraits.Output.Graph.YAxis.Group,  i, item.GroupName );
+				package.AddParameter( TransportTraits.Output.Graph.YAxis.RunTimeAutoScale, i, item.RunTimeAutoScale );
 			}
 		}
 
@@ -217,13 +217,13 @@ namespace Agilent.B1500.Test.Methods
 		{
 			Throw.ForNull( package );
 
-			Parameter p = package.Parameters[ "Output.Graph.Enabled" ];
+			Parameter p = package.Parameters[ TransportTraits.Output.Graph.Enabled ];
 			if( null != p ) p.GetValue( ref enabled );
 
-			p = package.Parameters[ "Output.Graph.AutoScaling" ];
+			p = package.Parameters[ TransportTraits.Output.Graph.AutoScaling ];
 			if( null != p ) p.GetValue( ref autoScaling );
 
-			p = package.Parameters[ "Output.Graph.XAxis.Data" ];
+			p = package.Parameters[ TransportTraits.Output.Graph.XAxis.Data ];
 			if( null != p )
 			{
 				string x = null;
@@ -231,7 +231,7 @@ namespace Agilent.B1500.Test.Methods
 				xAxis.Datum = new DatumDescriptor( x );
 			}
 
-			p = package.Parameters[ "Output.Graph.XAxis.Scale" ];
+			p = package.Parameters[ TransportTraits.Output.Graph.XAxis.Scale ];
 			if( null != p )
 			{
 				string x = null;
@@ -243,7 +243,7 @@ namespace Agilent.B1500.Test.Methods
 				else xAxis.ScaleScript = x;
 			}
 
-			p = package.Parameters[ "Output.Graph.XAxis.Left" ];
+			p = package.Parameters[ TransportTraits.Output.Graph.XAxis.Left ];
 			if( null != p )
 			{
 				string x = null;
@@ -262,7 +262,7 @@ namespace Agilent.B1500.Test.Methods
 				}
 			}
 
-			p = package.Parameters[ "Output.Graph.XAxis.Right" ];
+			p = package.Parameters[ TransportTraits.Output.Graph.XAxis.Right ];
 			if( null != p )
 			{
 				string x = null;
@@ -279,7 +279,7 @@ namespace Agilent.B1500.Test.Methods
 				}
 			}
 
-			p = package.Parameters[ "Output.Graph.XAxis.RunTimeAutoScale" ];
+			p = package.Parameters[ TransportTraits.Output.Graph.XAxis.RunTimeAutoScale ];
 			if( null != p )
 			{
 				bool b = false;
@@ -290,7 +290,7 @@ namespace Agilent.B1500.Test.Methods
 			// Y axes are rebuilt from the indices of the "Data" entries. A Y axis with other
 			// entries but no "Data" entry is dropped.
 			yAxes.Clear();
-			int[] indices = package.Parameters.IndicesOf( "Output.Graph.YAxis.Data" );
+			int[] indices = package.Parameters.IndicesOf( TransportTraits.Output.Graph.YAxis.Data );
 			for( int i = 0; i < indices.Length; i ++ )
 			{
 				AxisDatumDefinition y = new AxisDatumDefinition();
@@ -305,7 +305,7 @@ namespace Agilent.B1500.Test.Methods
 					y.Datum = new DatumDescriptor( x );
 				}
 
-				p = package.Parameters[ "Output.Graph.YAxis.Scale",  j ];
+				p = package.Parameters[ TransportTraits.Output.Graph.YAxis.Scale,  j ];
 				if( null != p )
 				{
 					string x = null;
@@ -315,7 +315,7 @@ namespace Agilent.B1500.Test.Methods
 					else y.ScaleScript = x;
 				}
 
-				p = package.Parameters[ "Output.Graph.YAxis.Bottom", j ];
+				p = package.Parameters[ TransportTraits.Output.Graph.YAxis.Bottom, j ];
 				if( null != p )
 				{
 					string x = null;
@@ -332,7 +332,7 @@ namespace Agilent.B1500.Test.Methods
 					}
 				}
 
-				p = package.Parameters[ "Output.Graph.YAxis.Top", j ];
+				p = package.Parameters[ TransportTraits.Output.Graph.YAxis.Top, j ];
 				if( null != p )
 				{
 					string x = null;
@@ -349,7 +349,7 @@ namespace Agilent.B1500.Test.Methods
 					}
 				}
 
-				p = package.Parameters[ "Output.Graph.YAxis.Group", j ];
+				p = package.Parameters[ TransportTraits.Output.Graph.YAxis.Group, j ];
 				if( null != p )
 				{
 					string x = null;
@@ -357,7 +357,7 @@ namespace Agilent.B1500.Test.Methods
 					if( null != x ) y.GroupName = x;
 				}
 
-				p = package.Parameters[ "Output.Graph.YAxis.RunTimeAutoScale", j ];
+				p = package.Parameters[ TransportTraits.Output.Graph.YAxis.RunTimeAutoScale, j ];
 				if( null != p )
 				{
 					bool b = false;

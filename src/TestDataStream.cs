@@ -191,38 +191,38 @@ namespace Agilent.B1500.Test.Methods
 		private void Pack(Transport.DataVector package, DataModels.IQualifiedDouble sample)
 		{
 			Transport.Data data = package.AddData(sample.Value);
-			data.AddParameter("Sample.Digits", 0, sample.SignificantDigits);
-			data.AddParameter("Sample.Resolution", 0, sample.Resolution);
-			data.AddParameter("Sample.Validity", 0, sample.Validity.Valid);
-			data.AddParameter("Sample.Qualifier", 0, sample.Validity.Description);
+			data.AddParameter(TransportTraits.Sample.Digits, 0, sample.SignificantDigits);
+			data.AddParameter(TransportTraits.Sample.Resolution, 0, sample.Resolution);
+			data.AddParameter(TransportTraits.Sample.Validity, 0, sample.Validity.Valid);
+			data.AddParameter(TransportTraits.Sample.Qualifier, 0, sample.Validity.Description);
 		}
 
 		private DataModels.QualifiedDouble Unpack(Transport.Data package)
 		{
 			double value = package.Value;
 			int significantDigits = System.Int32.MaxValue;
-			Transport.Parameter significantDigitParam = package.Parameters["Sample.Digits"];
+			Transport.Parameter significantDigitParam = package.Parameters[TransportTraits.Sample.Digits];
 			if (significantDigitParam != null)
 			{
 				significantDigitParam.GetValue(ref significantDigits);
 			}
 
 			double resolution = 0.0;
-			Transport.Parameter resolutionParam = package.Parameters["Sample.Resolution"];
+			Transport.Parameter resolutionParam = package.Parameters[TransportTraits.Sample.Resolution];
 			if (resolutionParam != null)
 			{
 				resolutionParam.GetValue(ref resolution);
 			}
 
 			bool valid = true;
-			Transport.Parameter validityParam = package.Parameters["Sample.Validity"];
+			Transport.Parameter validityParam = package.Parameters[TransportTraits.Sample.Validity];
 			if (validityParam != null)
 			{
 				validityParam.GetValue(ref valid);
 			}
 
 			string qualifier = string.Empty;
-			Transport.Parameter qualifierParam = package.Parameters["Sample.Qualifier"];
+			Transport.Parameter qualifierParam = package.Parameters[TransportTraits.Sample.Qualifier];
 			if (qualifierParam != null)
 			{
 				qualifierParam.GetValue(ref qualifier);

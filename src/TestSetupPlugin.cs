@@ -223,7 +223,7 @@ namespace Agilent.B1500.Test.Methods
 		{
 			Transport.TestSetup envelope;
 			this.GetTestSetup().Export(out envelope);
-			return new Transport.PluginData("TestSetup", envelope);
+			return new Transport.PluginData(TransportTraits.TestSetupPlugin.Type, envelope);
 		}
 
 		protected override void OnSave()
