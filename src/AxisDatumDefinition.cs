@@ -244,7 +244,7 @@ namespace Agilent.B1500.Test.Methods
       return setup;
     }
 
-    // Private Methodss
+    // Private Methods
     private IAxisSetup GetAxis()
     {
       return (manipulation != null) ? (IAxisSetup)manipulation : (IAxisSetup)axis;

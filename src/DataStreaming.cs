@@ -108,7 +108,7 @@ namespace Agilent.B1500.Test.Methods
         }
 
 
-        // The pertition size and pertition count.
+        // The partition size and partition count.
         private static void Partition(NamedVectorSet vectors, NamedScalarSet scalars, out DatumDescriptorSet data, out int size, out int count)
         {
             data = new DatumDescriptorSet();

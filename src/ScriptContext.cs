@@ -71,7 +71,7 @@ namespace Agilent.B1500.Test.Methods
 			{
 				IdentifiableScriptObject obj = pool.QueryObject(targets[i].Name);
 				// Results accumulate across calls without duplicates; existing entries are kept.
-				if (obj != null && expression.Contains(obj)	// use served outcome
+				if (obj != null && expression.Contains(obj)
 					&& results.IndexOf(targets[i]) < 0)
 				{
 					results.Add(targets[i]);
