@@ -5,8 +5,7 @@ using Agilent.B1500.DataModels;
 using Agilent.B1500.InterOpModels;
 using Agilent.B1500.Test.Methods.ServiceInterface;
 
-using XmlIgnoreAttribute = System.Xml.Serialization.XmlIgnoreAttribute;
-using XmlRootAttribute = System.Xml.Serialization.XmlRootAttribute;
+using System.Xml.Serialization;
 
 namespace Agilent.B1500.Test.Methods
 {

@@ -8,8 +8,7 @@ using Agilent.B1500.Scripting.Program.ServiceInterface;
 using Agilent.B1500.Test.Methods.ServiceInterface;
 using Agilent.B1500.Transport;
 
-using XmlIgnoreAttribute = System.Xml.Serialization.XmlIgnoreAttribute;
-using XmlRootAttribute = System.Xml.Serialization.XmlRootAttribute;
+using System.Xml.Serialization;
 
 namespace Agilent.B1500.Test.Methods
 {
