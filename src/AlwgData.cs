@@ -197,7 +197,7 @@ namespace Agilent.B1500.Test.Methods
 			)
 		{
 			transportTraits = new AlwgDataTransportTraits();
-			Import((Agilent.B1500.Transport.ServiceInterface.PackageTransporter)transporter);
+			Import((PackageTransporter)transporter);
 		}
 
 		#endregion

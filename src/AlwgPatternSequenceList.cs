@@ -54,8 +54,8 @@ namespace Agilent.B1500.Test.Methods
 			patternList = src.patternList;
 			repetitionList = (AlwgPatternRepetitionList)src.repetitionList.Clone();
 			sequenceList = new ArrayList();
-			foreach (AlwgPatternSequence src2 in src.sequenceList) {
-				sequenceList.Add(src2.Clone());
+			foreach (AlwgPatternSequence sequence in src.sequenceList) {
+				sequenceList.Add(sequence.Clone());
 			}
 		}
 		/// <summary>

@@ -70,7 +70,7 @@ namespace Agilent.B1500.Test.Methods
 			get { return assignments; }									// Custom serialization.
 			// The stored sequence is a clone, so later edits to the passed object do not reach
 			// this definition.
-			set { assignments = (DatumAssignmentSequence)Verify.NotNull((ICloneable)value).Clone(); }	// Custom serialization.
+			set { assignments = (DatumAssignmentSequence)Verify.NotNull(value).Clone(); }	// Custom serialization.
 		}
 		#endregion	// External Members
 		#region ICloneable Members

@@ -238,8 +238,8 @@ namespace Agilent.B1500.Test.Methods
 				p.GetValue( ref x );
 				// A scale name not found among the known scale types is kept as a script instead
 				// of being rejected.
-				ScaleDescriptorBase sorter = ScaleTypeSet.Find( x );
-				if( null != sorter ) xAxis.Scale = sorter;
+				ScaleDescriptorBase scale = ScaleTypeSet.Find( x );
+				if( null != scale ) xAxis.Scale = scale;
 				else xAxis.ScaleScript = x;
 			}
 
@@ -310,8 +310,8 @@ namespace Agilent.B1500.Test.Methods
 				{
 					string x = null;
 					p.GetValue( ref x );
-					ScaleDescriptorBase sorter = ScaleTypeSet.Find( x );
-					if( null != sorter ) y.Scale = sorter;
+					ScaleDescriptorBase scale = ScaleTypeSet.Find( x );
+					if( null != scale ) y.Scale = scale;
 					else y.ScaleScript = x;
 				}
 
