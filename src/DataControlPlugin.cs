@@ -237,7 +237,7 @@ namespace Agilent.B1500.Test.Methods
         #endregion
 
 
-        #region Module defnition
+        #region Module definition
 
         /// <summary>
         ///   Handles the module saving. Called when the parent module is being saved.

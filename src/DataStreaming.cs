@@ -11,7 +11,7 @@ using Agilent.B1500.Scripting;
 namespace Agilent.B1500.Test.Methods
 {
     /// <summary>
-    /// Provides helper methods and properties for controling measurement data.
+    /// Provides helper methods and properties for controlling measurement data.
     /// </summary>
     public class DataStreaming
     {

@@ -17,7 +17,7 @@ namespace Agilent.B1500.Test.Methods
 		#endregion	// Private Data
 		#region Construction
 		/// <summary>
-		/// Sets elements reponsible for calculating an resonse stream.
+		/// Sets elements responsible for calculating a response stream.
 		/// </summary>
 		/// <param name="rank">Filter degree. (Not any index to take a stage.)</param>
 		/// <param name="attachee">Attached buffer.</param>
@@ -79,7 +79,7 @@ namespace Agilent.B1500.Test.Methods
 		}
 
 		/// <summary>
-		/// Shifts the response timely duaring a start delay or outputs the response.
+		/// Shifts the response timely during a start delay or outputs the response.
 		/// </summary>
 		/// <returns>Response signal.</returns>
 		public override IQualifiedDouble Shift()

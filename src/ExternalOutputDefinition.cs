@@ -136,7 +136,7 @@ namespace Agilent.B1500.Test.Methods
 		}
 		/// <summary>
 		/// Unpacks myself from a specified package.
-		/// Parameters in the package is searched sequencially.
+		/// Parameters in the package is searched sequentially.
 		/// </summary>
 		/// <param name="package">Package to unpack from.</param>
 		/// <exception cref="ArgumentNullException">If argument is null.</exception>

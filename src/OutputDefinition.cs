@@ -87,7 +87,7 @@ namespace Agilent.B1500.Test.Methods
 			// off.
 			get
 			{
-				// in case of deserialzed model.
+				// in case of deserialized model.
 				if (graph.XAxis.Datum.Name.Length == 0 && graph.Enabled == true)
 				{
 					graph.Enabled = false;

@@ -59,7 +59,7 @@ namespace Agilent.B1500.Test.Methods
 		/// <returns></returns>
 		public abstract IQualifiedDouble Shift(IQualifiedDouble value);
 		/// <summary>
-		/// Shifts the response timely duaring a start delay or outputs the response.
+		/// Shifts the response timely during a start delay or outputs the response.
 		/// </summary>
 		/// <returns>Response signal.</returns>
 		public abstract IQualifiedDouble Shift();
