@@ -59,11 +59,7 @@ namespace Agilent.B1500.Test.Methods
         if( value == null )
           throw new ArgumentNullException();
         
-        // Treat Overflow: only an append adds a pivot
-        if( (index >= Count) && (Count > (AlwgTimeAndVoltagePivotTraits.MaxPivotsNumber - 1)) )
-          throw new ArgumentOutOfRangeException();
-
-        // Replace
+        // Replace; an append is refused by Add when the list is full
         if( index < Count )
         {
           // Throws ArgumentException, before the old entry goes, if another pivot already has
